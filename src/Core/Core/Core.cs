@@ -1,0 +1,8 @@
+namespace ALMEVIO.Core
+{
+    internal class Core
+    {
+        public Core()
+        { }
+    }
+}
