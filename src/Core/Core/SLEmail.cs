@@ -12,12 +12,18 @@ namespace ALMEVIO.Core
         {
             bool success = false;
 
+            //send to the one address, with the attachment if there is one
+            success = SendMailToMultiple(EmailFrom, new string[] { EmailTo }, new string[] { EmailToDisplayName }, EmailSubject, EmailContents, string.IsNullOrEmpty(EmailAttachment) ? null : new string[] { EmailAttachment });
+
             return success;
         }
 
         public static bool SendMailToMultiple(string EmailFrom, string[] EmailTos, string[] EmailToDisplayNames, string EmailSubject, string EmailContents, string[] EmailAttachments)
         {
             bool success = false;
+
+            //send the mail with the settings of the calling program
+            success = SendMail(new EmailInfo { EmailFrom = EmailFrom, EmailTo = EmailTos, EmailToDisplayName = EmailToDisplayNames, EmailSubject = EmailSubject, EmailContents = EmailContents, EmailAttachments = EmailAttachments });
 
             return success;
         }
