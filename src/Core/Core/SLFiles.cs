@@ -16,7 +16,7 @@ namespace ALMEVIO.Core
             {
                 //if the filename does not contain a directory, use the one from the configuration
 
-                    if (string.IsNullOrEmpty(FileName) || !FileName.Contains(@"\"))
+                    if (string.IsNullOrEmpty(FileName) || !FileName.Contains(Path.DirectorySeparatorChar))
                     {
                         FileName = Properties.Settings.Default.LogFileDirectory + FileName;
                     }
@@ -78,7 +78,7 @@ namespace ALMEVIO.Core
 
             try
             {
-                string[] strTemp = FileName.Split(@"\".ToCharArray());
+                string[] strTemp = FileName.Split(Path.DirectorySeparatorChar);
                 string strPath = FileName.Replace(strTemp[strTemp.Length - 1], "");
                 blnItemExists = Directory.Exists(strPath);
             }
