@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using Xunit;
 
-//the tests share ErrorLog.txt, which a writer holds while it appends: run them one at a time
+//the tests share ErrorLog.txt: run them one at a time, so that no two append to it at once
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace ALMEVIO.Core.Tests

@@ -23,7 +23,7 @@ namespace ALMEVIO.Core.Example
             Print("SLFiles.WriteToFile(DirectoryPath, FileName, FileContent, true)", SLFiles.WriteToFile(LogFileDirectory, LogFile, "example started " + DateTime.Now, true));
             Print("SLFiles.WriteToFile(FileName, FileContent)", SLFiles.WriteToFile("Example.log", "writing to the log folder of App.config"));
 
-            //send the mails, the log attached to the first
+            //send the mails, the log attached to the three SendMail calls and SendMailToSingle
             EmailInfo Details = new EmailInfo { EmailFrom = Sender, EmailTo = Args, EmailSubject = "SLEmail.SendMail", EmailContents = "<p>Sent by <b>SLEmail.SendMail</b>.</p>", EmailAttachments = new string[] { LogFile } };
             Print("SLEmail.SendMail(EmailInfo)", SLEmail.SendMail(Details));
             Print("SLEmail.SendMail(EmailInfo, true)", SLEmail.SendMail(Details, true));
