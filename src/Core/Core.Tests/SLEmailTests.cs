@@ -45,12 +45,12 @@ namespace ALMEVIO.Core.Tests
         }
 
         [Fact]
-        public void WebSendMailUsesTheAppSettingsWithoutTls()
+        public void WebSendMailUsesTheAppSettingsOverTls()
         {
             Assert.True(SLEmail.SendMail(Email("web", "alice@example.test"), true));
 
             Received Message = Smtp.Find("web");
-            Assert.False(Message.Secure);
+            Assert.True(Message.Secure);
             Assert.Equal("web-user", Message.User);
             Assert.Contains("From: \"Web Sender\" <sender@example.test>", Message.Data);
         }

@@ -133,7 +133,7 @@ namespace ALMEVIO.Core
                 SLSmtpClient.Host = ConfigurationManager.AppSettings["SMTPHost"];
                 SLSmtpClient.Port = Convert.ToInt32(ConfigurationManager.AppSettings["SMTPPort"]);
                 SLSmtpClient.Credentials = new NetworkCredential(ConfigurationManager.AppSettings["EmailUsername"], ConfigurationManager.AppSettings["EmailPassword"]);
-                SLSmtpClient.EnableSsl = false;
+                SLSmtpClient.EnableSsl = true;
 
                 //configure the message properties
                 Message.Priority = MailPriority.High;
