@@ -20,6 +20,7 @@ namespace ALMEVIO.Core.Tests
 
             Assert.True(SLFiles.WriteToFile(FileName, "first"));
             Assert.True(SLFiles.WriteToFile(FileName, "second"));
+            Assert.True(SLFiles.WriteToFile("Test", "a name that is part of the folder's name"));
             Assert.False(SLFiles.WriteToFile(Path.Combine(Missing, "missing.log"), "line"));
 
             Assert.Equal(new[] { "first", "second" }, File.ReadAllLines(LogDirectory + FileName));
@@ -34,7 +35,7 @@ namespace ALMEVIO.Core.Tests
 
             Assert.False(SLFiles.WriteToFile(Folder, FileName, "line", false));
             Assert.False(Directory.Exists(Folder));
-            Assert.True(SLFiles.WriteToFile(Folder, FileName, "line", true));
+            Assert.True(SLFiles.WriteToFile(Folder, "created.log", "line", true));
 
             Assert.Equal(new[] { "line" }, File.ReadAllLines(FileName));
             Directory.Delete(Folder, true);

@@ -57,7 +57,7 @@ namespace ALMEVIO.Core
                 //write to the file
                 if (DirExists == true)
                 {
-                    using (StreamWriter sw = File.AppendText(FileName))
+                    using (StreamWriter sw = File.AppendText(Path.Combine(DirectoryPath, FileName)))
                     {
                         sw.WriteLine(FileContent);
                     }
@@ -79,7 +79,7 @@ namespace ALMEVIO.Core
             try
             {
                 string[] strTemp = FileName.Split(Path.DirectorySeparatorChar);
-                string strPath = FileName.Replace(strTemp[strTemp.Length - 1], "");
+                string strPath = FileName.Substring(0, FileName.Length - strTemp[strTemp.Length - 1].Length);
                 blnItemExists = Directory.Exists(strPath);
             }
             catch (Exception Err)
