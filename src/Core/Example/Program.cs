@@ -1,6 +1,9 @@
 using System;
 using System.Configuration;
+using System.IO;
 using System.Net;
+using System.Net.Security;
+using System.Security.Cryptography.X509Certificates;
 
 namespace ALMEVIO.Core.Example
 {
@@ -11,8 +14,9 @@ namespace ALMEVIO.Core.Example
 
         private static void Main(string[] Args)
         {
-            //the example talks only to the local server of its App.config: accept that server's self-signed certificate
-            ServicePointManager.ServerCertificateValidationCallback = (Source, Certificate, Chain, Errors) => true;
+            //accept a certificate that the system trusts, or the local server's self-signed one, cert.pem in the working folder as the README makes it
+            X509Certificate2 LocalCertificate = File.Exists("cert.pem") ? X509Certificate2.CreateFromPemFile("cert.pem") : null;
+            ServicePointManager.ServerCertificateValidationCallback = (Source, Certificate, Chain, Errors) => Errors == SslPolicyErrors.None || (LocalCertificate != null && Certificate.GetCertHashString() == LocalCertificate.GetCertHashString());
 
             //the log folder that App.config names for the library
             ClientSettingsSection Settings = (ClientSettingsSection)ConfigurationManager.GetSection("applicationSettings/ALMEVIO.Core.Properties.Settings");
@@ -20,7 +24,7 @@ namespace ALMEVIO.Core.Example
             string LogFile = LogFileDirectory + "Example.log";
 
             //write to the log, creating its folder first
-            Print("SLFiles.WriteToFile(DirectoryPath, FileName, FileContent, true)", SLFiles.WriteToFile(LogFileDirectory, LogFile, "example started " + DateTime.Now, true));
+            Print("SLFiles.WriteToFile(DirectoryPath, FileName, FileContent, true)", SLFiles.WriteToFile(LogFileDirectory, "Example.log", "example started " + DateTime.Now, true));
             Print("SLFiles.WriteToFile(FileName, FileContent)", SLFiles.WriteToFile("Example.log", "writing to the log folder of App.config"));
 
             //send the mails, the log attached to the three SendMail calls and SendMailToSingle
