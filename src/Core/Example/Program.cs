@@ -15,7 +15,7 @@ namespace ALMEVIO.Core.Example
         private static void Main(string[] Args)
         {
             //accept a certificate that the system trusts, or the local server's self-signed one, cert.pem in the working folder as the README makes it
-            X509Certificate2 LocalCertificate = File.Exists("cert.pem") ? X509Certificate2.CreateFromPemFile("cert.pem") : null;
+            X509Certificate2 LocalCertificate = File.Exists("cert.pem") ? X509Certificate2.CreateFromPem(File.ReadAllText("cert.pem")) : null;
             ServicePointManager.ServerCertificateValidationCallback = (Source, Certificate, Chain, Errors) => Errors == SslPolicyErrors.None || (LocalCertificate != null && Certificate.GetCertHashString() == LocalCertificate.GetCertHashString());
 
             //the log folder that App.config names for the library
