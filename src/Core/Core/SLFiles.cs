@@ -68,6 +68,10 @@ namespace ALMEVIO.Core
             {
                 ALMEVIO.Core.SLFailSafe.HandleFault(IOProcError);
             }
+            catch (Exception Err)
+            {
+                ALMEVIO.Core.SLFailSafe.HandleFault(Err);
+            }
 
             return Success;
         }
