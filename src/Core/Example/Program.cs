@@ -21,11 +21,12 @@ namespace ALMEVIO.Core.Example
             //the log folder that App.config names for the library
             ClientSettingsSection Settings = (ClientSettingsSection)ConfigurationManager.GetSection("applicationSettings/ALMEVIO.Core.Properties.Settings");
             string LogFileDirectory = Settings.Settings.Get("LogFileDirectory").Value.ValueXml.InnerText;
-            string LogFile = LogFileDirectory + "Example.log";
+            string LogName = "Example.log";
+            string LogFile = LogFileDirectory + LogName;
 
             //write to the log, creating its folder first
-            Print("SLFiles.WriteToFile(DirectoryPath, FileName, FileContent, true)", SLFiles.WriteToFile(LogFileDirectory, "Example.log", "example started " + DateTime.Now, true));
-            Print("SLFiles.WriteToFile(FileName, FileContent)", SLFiles.WriteToFile("Example.log", "writing to the log folder of App.config"));
+            Print("SLFiles.WriteToFile(DirectoryPath, FileName, FileContent, true)", SLFiles.WriteToFile(LogFileDirectory, LogName, "example started " + DateTime.Now, true));
+            Print("SLFiles.WriteToFile(FileName, FileContent)", SLFiles.WriteToFile(LogName, "writing to the log folder of App.config"));
 
             //send the mails, the log attached to the three SendMail calls and SendMailToSingle
             EmailInfo Details = new EmailInfo { EmailFrom = Sender, EmailTo = Args, EmailSubject = "SLEmail.SendMail", EmailContents = "<p>Sent by <b>SLEmail.SendMail</b>.</p>", EmailAttachments = new string[] { LogFile } };
