@@ -88,11 +88,9 @@ namespace ALMEVIO.Core
                 
                 if(EmailDetails.EmailAttachments != null)
                 {
-                    Attachment Attachments = null;
                     for (int i = 0; i < EmailDetails.EmailAttachments.Length; i++)
                     {
-                        Attachments = new Attachment(EmailDetails.EmailAttachments[i]);
-                        Message.Attachments.Add(Attachments);
+                        Message.Attachments.Add(new Attachment(EmailDetails.EmailAttachments[i]));
                     }
                 }
 
@@ -168,11 +166,9 @@ namespace ALMEVIO.Core
 
                 if (EmailDetails.EmailAttachments != null)
                 {
-                    Attachment Attachments = null;
                     for (int i = 0; i < EmailDetails.EmailAttachments.Length; i++)
                     {
-                        Attachments = new Attachment(EmailDetails.EmailAttachments[i]);
-                        Message.Attachments.Add(Attachments);
+                        Message.Attachments.Add(new Attachment(EmailDetails.EmailAttachments[i]));
                     }
                 }
 
@@ -248,11 +244,9 @@ namespace ALMEVIO.Core
 
                 if (EmailDetails.EmailAttachments != null)
                 {
-                    Attachment Attachments = null;
                     for (int i = 0; i < EmailDetails.EmailAttachments.Length; i++)
                     {
-                        Attachments = new Attachment(EmailDetails.EmailAttachments[i]);
-                        Message.Attachments.Add(Attachments);
+                        Message.Attachments.Add(new Attachment(EmailDetails.EmailAttachments[i]));
                     }
                 }
 
